@@ -3,6 +3,7 @@ using SFML.Graphics;
 using SFML.System;
 using SFML.Window;
 using System.Collections.Generic;
+using Pelranix.Game;
 
 /// <summary>
 /// Owns the window, the three scenes and the loop. Only the current scene is updated and drawn,

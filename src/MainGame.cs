@@ -1,7 +1,7 @@
 using SFML.Graphics;
 using SFML.System;
 using SFML.Window;
-using static CollisionMainGame;
+using static Pelranix.Game.CollisionMainGame;
 using static Utils;
 
 /// <summary>
