@@ -171,6 +171,7 @@ public class Arena : GameObject
     {
         player.playerSprite.Position = new Vector2f(400f, 350f);
         player.playerLives.Clear();
+        player.numPlayerLives = 3;
 
         for (int i = 0; i < 3; i++)
         {
