@@ -156,6 +156,7 @@ namespace SFML.Graphics
 
         public Color FillColor
         {
+            get => Native.sfRectangleShape_getFillColor(Handle);
             set => Native.sfRectangleShape_setFillColor(Handle, value);
         }
 
@@ -198,6 +199,8 @@ namespace SFML.Graphics
             get => Native.sfView_getCenter(Handle);
             set => Native.sfView_setCenter(Handle, value);
         }
+
+        public Vector2f Size => Native.sfView_getSize(Handle);
 
         ~View()
         {
@@ -304,6 +307,7 @@ namespace SFML.Graphics
         [DllImport(Lib)] internal static extern void sfRectangleShape_setSize(IntPtr shape, Vector2f size);
         [DllImport(Lib)] internal static extern Vector2f sfRectangleShape_getPosition(IntPtr shape);
         [DllImport(Lib)] internal static extern void sfRectangleShape_setPosition(IntPtr shape, Vector2f position);
+        [DllImport(Lib)] internal static extern Color sfRectangleShape_getFillColor(IntPtr shape);
         [DllImport(Lib)] internal static extern void sfRectangleShape_setFillColor(IntPtr shape, Color color);
         [DllImport(Lib)] internal static extern void sfRectangleShape_setOutlineColor(IntPtr shape, Color color);
         [DllImport(Lib)] internal static extern void sfRectangleShape_setOutlineThickness(IntPtr shape, float thickness);
@@ -314,6 +318,7 @@ namespace SFML.Graphics
         [DllImport(Lib)] internal static extern void sfView_destroy(IntPtr view);
         [DllImport(Lib)] internal static extern Vector2f sfView_getCenter(IntPtr view);
         [DllImport(Lib)] internal static extern void sfView_setCenter(IntPtr view, Vector2f center);
+        [DllImport(Lib)] internal static extern Vector2f sfView_getSize(IntPtr view);
         [DllImport(Lib)] internal static extern void sfView_setSize(IntPtr view, Vector2f size);
 
         [DllImport(Lib)] internal static extern IntPtr sfRenderWindow_create(VideoMode mode, string title, uint style, IntPtr settings);
