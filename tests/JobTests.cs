@@ -225,6 +225,11 @@ public class JobTests
 
         game.Press("Return", 2);
         Assert.Equal(2, player1.numPlayerLives);
+
+        // The arena's left wall holds a dino walking into it.
+        Place(player1, 1816, 600);
+        game.Press("a", 30);
+        Assert.True(player1.playerSprite.Position.X > 1805);
     }
 
     [Fact]
