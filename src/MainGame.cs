@@ -72,12 +72,14 @@ public class MainGame : GameObject
 /// <param name="deltaTime">The time elapsed since the last update.</param>
     public override void Update(float deltaTime)
     {
-        // Once the trigger flag is set this raises the arena request on every frame until a
-        // handler swaps the scene.
+        // The trigger flag raises the arena request once and is cleared. The rest of this frame is
+        // skipped, so ColisionWhen can't set it again while both dinos still stand on the trigger.
         if(teleporter.triggerTrue == true)
         {
             var args = new MainGameSceneEventArgs { ArenaRequested = true };
             ArenaRequest?.Invoke(this, args);
+            teleporter.triggerTrue = false;
+            return;
         }
 
         gameTime += deltaTime;

@@ -278,6 +278,29 @@ public class JobTests
     }
 
     [Fact]
+    public void SecondRound_AfterADuelAndMTheLevelAndTheArenaPlayAgain()
+    {
+        using var game = new GameHarness();
+        game.EnterArena();
+        game.Player1.IsCollitionSwordPlayer = true;
+        game.Press("space", 2);
+        game.Press("space", 2);
+        Assert.True(game.Player2.isDead);
+        game.Press("m", 2);
+
+        game.Press("space", 2);
+        Assert.Equal("MainGame", game.Scene);
+        Assert.Equal(new Vector2f(400, 350), game.Player1.playerSprite.Position);
+
+        Place(game.Player1, 2180, 600);
+        Place(game.Player2, 2180, 600);
+        game.Frames(3);
+        Assert.Equal("Arena", game.Scene);
+        game.Press("space", 2);
+        Assert.Equal(2, game.Player2.numPlayerLives);
+    }
+
+    [Fact]
     public void Window_ResizingKeepsOneToOneAndClosingEndsTheGame()
     {
         using (var game = new GameHarness())

@@ -62,8 +62,8 @@ public class Arena : GameObject
 
     public override void Update(float deltaTime)
     {
-        // M raises MenuRequest first and then resets both players, so the next arena visit starts
-        // with them at the spawn point and holding three hearts.
+        // M raises MenuRequest first and then resets both players and switches PvP back on, so the
+        // next arena visit starts with them at the spawn point, holding three hearts, and hits land.
         if (InputManager.Instance.GetKeyPressed(Keyboard.Key.M))
         {
             var gameStateArgs = new ArenaSceneEventArgs
@@ -74,6 +74,7 @@ public class Arena : GameObject
             MenuRequest?.Invoke(this, gameStateArgs);
             RestartGameFor(player1);
             RestartGameFor(player2);
+            arenaBorder.pvpEnabled = true;
         }
 
         gameTime += deltaTime;
@@ -83,7 +84,7 @@ public class Arena : GameObject
         Utils.CameraViewPoint(player1, player2, window);
 
         // A dead player is frozen and PvP is switched off, so no more hits land after the first
-        // death.
+        // death until M.
         if (player1.isDead == true)
         {
             player1.speed = DeadSpeed;

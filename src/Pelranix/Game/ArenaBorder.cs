@@ -4,7 +4,7 @@ using SFML.System;
 namespace Pelranix.Game;
 
 /// <summary>
-/// Invisible walls of the arena. Arena and CollisionArena read and clear pvpEnabled.
+/// Invisible walls of the arena. Arena and CollisionArena read pvpEnabled; Arena clears it and sets it again.
 /// </summary>
 public class ArenaBorder : GameObject
 {
