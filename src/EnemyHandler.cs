@@ -141,6 +141,11 @@ public class EnemyHandler : GameObject
             if(projectile.ClearDelayTimer >= 10) // Clear usage
             {
                 projectiles.RemoveAt(i);
+                // The enemy's store list lets go of it too, so neither list grows without bound.
+                storeAllProjectiles1.Remove(projectile);
+                storeAllProjectiles2.Remove(projectile);
+                storeAllProjectiles3.Remove(projectile);
+                storeAllProjectiles4.Remove(projectile);
                 projectile.ClearDelayTimer = 0f; // Reset usage to prevent infinite loop
             }
         }
@@ -173,27 +178,24 @@ public class EnemyHandler : GameObject
         }
         
         // Hitboxes are drawn only inside this loop, so they show only while a fireball exists.
-        // Each enabled flag draws every fireball once more.
+        // Each fireball is drawn once, as every one in flight can still hit.
         foreach(Fire projectile in projectiles)
         {
+            projectile.Draw(window);
             if(shouldDrawProjectiles1)
             {
-                projectile.Draw(window);
                 window.Draw(hitbox1);
             }
             if(shouldDrawProjectiles2)
             {
-                projectile.Draw(window);
                 window.Draw(hitbox2);
             }
             if(shouldDrawProjectiles3)
             {
-                projectile.Draw(window);
                 window.Draw(hitbox3);
             }
             if(shouldDrawProjectiles4)
             {
-                projectile.Draw(window);
                 window.Draw(hitbox4);
             }
         }
